@@ -256,7 +256,7 @@ public class GameSceneScript : MonoBehaviour {
                     if (freeSpecial != null)
                     {
                         // reset timer
-                        timeTillNextSpecial = 5.0f;
+                        timeTillNextSpecial = specialEveryXSeconds;
 
                         // configure
                         TokenSpecialScript tokenSpecial = freeSpecial.GetComponent<TokenSpecialScript>();
