@@ -9,7 +9,7 @@ public static class Program
 	const float frameTime = 1.0f / 30.0f;
 
 	// Made inactive, so Awake runs once its inspector values are set, as when a scene loads.
-	static GameObject NewObject( string name, Transform parent = null )
+	public static GameObject NewObject( string name, Transform parent = null )
 	{
 		GameObject go = new GameObject( name );
 		go.SetActive( false );

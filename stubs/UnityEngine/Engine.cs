@@ -165,7 +165,7 @@ namespace UnityEngine
 		}
 	}
 
-	// Reads a file:// address for real, at once.
+	// Reads a file:// address (the only kind used here) for real, at once.
 	public class WWW : IDisposable
 	{
 		public byte[] bytes { get; private set; }
@@ -175,7 +175,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				bytes = File.ReadAllBytes( new Uri( url ).LocalPath );
+				bytes = File.ReadAllBytes( url.Substring( "file://".Length ) );
 			}
 			catch( Exception e )
 			{
