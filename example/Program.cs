@@ -130,7 +130,7 @@ public static class Program
 	}
 
 	// A flying character on screen, at its screen point, or null.
-	public static CharacterScript FlyingCharacter( out Vector3 screenPoint )
+	static CharacterScript FlyingCharacter( out Vector3 screenPoint )
 	{
 		foreach( CharacterScript character in UnityEngine.Object.FindObjectsOfType<CharacterScript>() )
 		{
