@@ -68,7 +68,7 @@ namespace UnityEngine
 			}
 			copy.transform.localPosition = source.transform.position;
 			copy.transform.localRotation = source.transform.rotation;
-			copy.Wake();
+			copy.SetActive( source.activeSelf );
 			return (T)copies[original];
 		}
 
@@ -199,7 +199,8 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject( name );
 			copy.tag = tag;
-			copy.active = active;
+			// the copy's root stays inactive until its fields are set, so Awake sees them
+			copy.active = parent != null && active;
 			copies[this] = copy;
 			copies[transform] = copy.transform;
 			foreach( Component component in components.Where( c => !( c is Transform ) ) )
