@@ -57,13 +57,20 @@ public class FlightTests
 		Assert.True( boss.model.activeSelf );
 	}
 
-	[Fact]
-	public void ThirdBossKillOfAFlyerDropsASavedToken()
+	// A round with a flyer every second and characters that take 100 s to arrive.
+	static GameSceneScript FlyerRound()
 	{
 		GameSceneScript game = Play.Scene();
 		game.specialEveryXSeconds = 1;
 		game.characterEmitter.timeToHitCameraEasy = 100;
 		Play.Tap();
+		return game;
+	}
+
+	[Fact]
+	public void ThirdBossKillOfAFlyerDropsASavedToken()
+	{
+		GameSceneScript game = FlyerRound();
 		TokenSpecialScript flyer = null;
 		Play.Until( () => ( flyer = Object.FindObjectsOfType<TokenSpecialScript>().FirstOrDefault() ) != null );
 		Engine.Step( Play.frame );
@@ -86,10 +93,7 @@ public class FlightTests
 	[Fact]
 	public void FlyersComeEverySpecialEveryXSecondsAndOneLeftAloneReturnsToItsPool()
 	{
-		GameSceneScript game = Play.Scene();
-		game.specialEveryXSeconds = 1;
-		game.characterEmitter.timeToHitCameraEasy = 100;
-		Play.Tap();
+		GameSceneScript game = FlyerRound();
 		Play.Seconds( 1.1f );
 		TokenSpecialScript flyer = Assert.Single( Object.FindObjectsOfType<TokenSpecialScript>() );
 		Play.Seconds( 1 );
