@@ -37,6 +37,17 @@ namespace UnityEngine
 			return !behaviour.destroyed && behaviour.awoken && behaviour.enabled && behaviour.gameObject.activeInHierarchy;
 		}
 
+		static void SendToStarted( MonoBehaviour[] behaviours, string message )
+		{
+			foreach( MonoBehaviour behaviour in behaviours.Where( b => b.started ) )
+			{
+				if( Running( behaviour ) )
+				{
+					Send( behaviour, message );
+				}
+			}
+		}
+
 		// One frame: Start, Update, coroutines, rigidbody motion, LateUpdate.
 		public static void Step( float seconds )
 		{
@@ -55,13 +66,7 @@ namespace UnityEngine
 					Send( behaviour, "Start" );
 				}
 			}
-			foreach( MonoBehaviour behaviour in behaviours.Where( b => b.started ) )
-			{
-				if( Running( behaviour ) )
-				{
-					Send( behaviour, "Update" );
-				}
-			}
+			SendToStarted( behaviours, "Update" );
 			foreach( MonoBehaviour behaviour in behaviours.Where( b => b.coroutines.Count > 0 ) )
 			{
 				foreach( IEnumerator routine in behaviour.coroutines.ToArray() )
@@ -76,13 +81,7 @@ namespace UnityEngine
 			{
 				body.Move( Time.deltaTime );
 			}
-			foreach( MonoBehaviour behaviour in behaviours.Where( b => b.started ) )
-			{
-				if( Running( behaviour ) )
-				{
-					Send( behaviour, "LateUpdate" );
-				}
-			}
+			SendToStarted( behaviours, "LateUpdate" );
 			Input.mouseDown = false;
 		}
 
