@@ -149,14 +149,14 @@ public class AlertPanelScript : MonoBehaviour
 		// the callback fires only once.
 		if( state == EState.On )
 		{
+			//Fade out first, so a callback that opens another alert keeps it
+			SetState( EState.FadeOff );
+
 			//Fire callback if we have one
 			if( tickCallback != null )
 			{
 				tickCallback();
 			}
-
-			//Fade out
-			SetState( EState.FadeOff );
 		}
 	}
 
@@ -164,14 +164,14 @@ public class AlertPanelScript : MonoBehaviour
 	{
 		if( state == EState.On )
 		{
+			//Fade out first, so a callback that opens another alert keeps it
+			SetState( EState.FadeOff );
+
 			//Fire callback if we have one
 			if( crossCallback != null )
 			{
 				crossCallback();
 			}
-
-			//Fade out
-			SetState( EState.FadeOff );
 		}
 	}
 }

@@ -299,7 +299,7 @@ public class CharacterScript : MonoBehaviour
 				Vector3 cubeVelocity = localRotation * (debrisVelocity + new Vector3( Random.Range( -debrisVariance.x, debrisVariance.x ), Random.Range( -debrisVariance.y, debrisVariance.y ), Random.Range( -debrisVariance.z, debrisVariance.z ) ));
 				// Impulse is applied just behind the centre, against the direction of travel,
 				// which makes the cube tumble as well as fly.
-				Vector3 cubeForceOrigin = -cubeVelocity.normalized / 5.0f;
+				Vector3 cubeForceOrigin = debrisScript.transform.position - cubeVelocity.normalized / 5.0f;
 				debrisScript.GetComponent<Rigidbody>().AddForceAtPosition(cubeVelocity, cubeForceOrigin, ForceMode.Impulse);
 				debrisScript.SetPool( GameSceneScript.instance.cubeDebrisPool );
 			}

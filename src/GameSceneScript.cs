@@ -64,7 +64,7 @@ public class GameSceneScript : MonoBehaviour {
 	private int score = 0;
     private float time = 0.0f;  // game time
     private float audioTimer = 0.0f;
-    private bool firstPlay = false;
+    private bool firstPlay = true;
     private float timeTillNextEmit;
     private bool characterDied;
     private float timeTillNextSpecial;

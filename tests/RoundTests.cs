@@ -31,6 +31,24 @@ public class RoundTests
 	}
 
 	[Fact]
+	public void FirstRoundWaitsForATapOnTheTutorialAndTheNextShowsNone()
+	{
+		GameSceneScript game = Play.Scene();
+		game.tutorialSprite = new Sprite();
+		Play.Tap();
+		Play.Seconds( 1 );
+		Assert.True( GameControllerScript.instance.IsTutorialDisplayed() );
+		Assert.Empty( Play.Flying() );
+
+		Play.Tap();
+		Play.Seconds( 2 * Play.frame );
+		Assert.Single( Play.Flying() );
+		Play.Until( () => GameControllerScript.instance.state == EGameState.LevelEnd );
+		Play.Tap();
+		Assert.False( GameControllerScript.instance.IsTutorialDisplayed() );
+	}
+
+	[Fact]
 	public void EmitGapAndPlanetSpinFollowDifficulty()
 	{
 		GameSceneScript game = Play.Scene();

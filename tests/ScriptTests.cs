@@ -54,6 +54,14 @@ public class ScriptTests
 		Assert.True( go.activeSelf );
 		Engine.Step( 0.5f );
 		Assert.False( go.activeSelf );
+
+		alert.Alert( "First", "", null, () => alert.Alert( "Second", "Chained", () => ticks++, null ) );
+		Engine.Step( 1 );
+		alert.OnCross();
+		Engine.Step( 1 );
+		Assert.Equal( AlertPanelScript.EState.On, alert.state );
+		alert.OnTick();
+		Assert.Equal( 2, ticks );
 	}
 
 	static BackgroundLoadManagerScript Loader()
