@@ -2,7 +2,7 @@ using Heyzap;
 using UnityEngine;
 using Xunit;
 
-// Job 5: ads through the Heyzap stand-in, on the example's scene.
+// Ads through the Heyzap stand-in, on the example's scene.
 public class AdTests
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 2 to 4: character flight and burst, the bonus flyer, character unlocks.
+// Character flight and burst, the bonus flyer, character unlocks.
 public class FlightTests
 {
 	[Fact]

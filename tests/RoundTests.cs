@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 1: the round.
+// The round.
 public class RoundTests
 {
 	[Fact]

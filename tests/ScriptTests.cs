@@ -6,7 +6,7 @@ using System.Text;
 using UnityEngine;
 using Xunit;
 
-// Jobs 6 to 11: the scripts around the game, each on the objects a scene would hold for it.
+// The scripts around the game, each on the objects a scene would hold for it.
 public class ScriptTests
 {
 	public ScriptTests()
