@@ -112,9 +112,9 @@ public class CubeDebrisScript : MonoBehaviour {
     /// Takes over another object's child for the debris effect. The child's local transform is
     /// recorded so that ReturnChild can restore it exactly.
     /// </summary>
-    public void SetChild(GameObject newChild, GameObject previousParent, DebrisFinishedCallback finsihedCallbackIn)
+    public void SetChild(GameObject newChild, GameObject previousParent, DebrisFinishedCallback finishedCallbackIn)
     {
-        finishCallback = finsihedCallbackIn;
+        finishCallback = finishedCallbackIn;
 
         returnChildTo = previousParent;
         returnChildLocalPosition = newChild.transform.localPosition;
