@@ -352,7 +352,7 @@ public class GameSceneScript : MonoBehaviour {
     {
         // Construct a ray from the current touch coordinates
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-        UnityEngine.RaycastHit hit;
+        RaycastHit hit;
 
 	    // Only colliders within 100 units of the camera can be tapped.
 	    if (Physics.Raycast(ray, out hit, 100))
